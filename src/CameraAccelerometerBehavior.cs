@@ -31,6 +31,8 @@ public class CameraAccelerometerBehavior : MonoBehaviour {
 		// Disabled unless IsEnabled is set, so Update never runs.
 		enabled = IsEnabled;
 		startTime = Time.time + 5f;
+		// The swing starts from where the camera stands around the target.
+		SmoothPosition = camera.transform.position - target.transform.position;
 	}
 	
 	void Update()

@@ -4,10 +4,15 @@ using UnityEngine;
 public class NotificationManager 
 {
 	/// <summary>
-	/// Empty, so SetNextDayNotifications builds notifications that nothing schedules.
+	/// Hands the notification to the device's scheduler.
 	/// </summary>
 	static public void ScheduleNotification(Notification notification)
 	{
+		LocalNotification local = new LocalNotification();
+		local.alertAction = notification.Title;
+		local.alertBody = notification.Body;
+		local.fireDate = notification.RaisingTime;
+		NotificationServices.ScheduleLocalNotification(local);
 	}
 	static public void SetNextDayNotifications( int nextDay )
     {

@@ -1,0 +1,9 @@
+/// <summary>
+/// States of the pad's stick.
+/// </summary>
+public enum StickStates
+{
+	Released,
+	Pressed,
+	NotMoving
+}
