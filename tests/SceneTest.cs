@@ -39,12 +39,13 @@ public abstract class SceneTest
 		return pad;
 	}
 
-	/// <summary>Holds the key for one frame, then lets it go.</summary>
+	/// <summary>Holds the key for one frame, then lets it go for one.</summary>
 	protected static void Press(KeyCode key)
 	{
 		Input.SetKey(key, true);
 		Engine.Frame();
 		Input.SetKey(key, false);
+		Engine.Frame();
 	}
 
 	/// <summary>A left click (down one frame, up the next) in the middle of a GUI rect.</summary>
