@@ -292,10 +292,11 @@ public class StageResumeBehavior : MonoBehaviour
 							
 							PointsTexts[TextCount].text = CurrentNumber.ToString();
 							
-							// With a zero step the count stays at zero, so the row stops here
-							// rather than looping forever.
+							// With a zero step the count stays at zero, so the row shows its total
+							// and stops here rather than looping forever.
 							if(CurrentNumber == 0)
 							{
+								PointsTexts[TextCount].text = PointNumbers[TextCount].ToString();
 								CurrentState = StageResumeState.ShowingText;
 								FrameTime = Time.time + 1f;
 								TextCount++;
@@ -303,6 +304,8 @@ public class StageResumeBehavior : MonoBehaviour
 						}
 						else
 						{
+							// The last step can pass the total, so the row ends on the total itself.
+							PointsTexts[TextCount].text = PointNumbers[TextCount].ToString();
 							CurrentState = StageResumeState.ShowingText;
 							FrameTime = Time.time + 0.5f;
 							TextCount++;
