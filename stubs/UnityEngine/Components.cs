@@ -23,16 +23,14 @@ namespace UnityEngine
 
 	public class AudioClip : Object { }
 
-	public class GUIElement : Behaviour { }
-
-	public class GUITexture : GUIElement
+	public class GUITexture : Behaviour
 	{
 		public Texture texture;
 		public Rect pixelInset;
 		public Color color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
 	}
 
-	public class GUIText : GUIElement
+	public class GUIText : Behaviour
 	{
 		public string text = "";
 		public Vector2 pixelOffset;
@@ -146,7 +144,6 @@ namespace UnityEngine
 	{
 		public float distance;
 		public Collider collider;
-		public Vector3 point;
 	}
 
 	public static class Physics
@@ -175,7 +172,7 @@ namespace UnityEngine
 					far = Math.Min(far, Math.Max(t1, t2));
 				}
 				if (near <= far && near < hit.distance)
-					hit = new RaycastHit { distance = near, collider = box, point = ray.origin + ray.direction * near };
+					hit = new RaycastHit { distance = near, collider = box };
 			}
 			if (hit.collider == null)
 				hit = new RaycastHit();

@@ -26,7 +26,6 @@ namespace UnityEngine
 		/// <summary>Degrees between the two, 0 where either is zero.</summary>
 		public static float Angle(Vector2 from, Vector2 to) => Vector3.Angle(from, to);
 		public static Vector2 Lerp(Vector2 a, Vector2 b, float t) => Vector3.Lerp(a, b, t);
-		public override string ToString() => $"({x}, {y})";
 	}
 
 	public struct Vector3
@@ -80,7 +79,6 @@ namespace UnityEngine
 		// Unity's order: z, then x, then y.
 		public static Quaternion Euler(float x, float y, float z) =>
 			AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
-		public static Quaternion Euler(Vector3 euler) => Euler(euler.x, euler.y, euler.z);
 
 		public static Quaternion LookRotation(Vector3 forward, Vector3 up)
 		{
@@ -127,7 +125,6 @@ namespace UnityEngine
 			t = Mathf.Clamp01(t);
 			return new Color(x.r + (y.r - x.r) * t, x.g + (y.g - x.g) * t, x.b + (y.b - x.b) * t, x.a + (y.a - x.a) * t);
 		}
-		public override string ToString() => $"RGBA({r}, {g}, {b}, {a})";
 	}
 
 	public struct Rect
@@ -136,7 +133,6 @@ namespace UnityEngine
 		public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
 		public Rect(Rect source) : this(source.x, source.y, source.width, source.height) { }
 		public bool Contains(Vector2 p) => p.x >= x && p.x < x + width && p.y >= y && p.y < y + height;
-		public override string ToString() => $"(x:{x}, y:{y}, width:{width}, height:{height})";
 	}
 
 	public static class Mathf

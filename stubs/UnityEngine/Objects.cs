@@ -38,8 +38,6 @@ namespace UnityEngine
 			copy.transform.rotation = rotation;
 			return original is Transform ? copy.transform : copy;
 		}
-
-		public static void print(object message) => Console.WriteLine(message);
 	}
 
 	public class GameObject : Object
@@ -103,6 +101,7 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		internal bool started;
+		public static void print(object message) => Console.WriteLine(message);
 	}
 
 	public class Transform : Component, IEnumerable
@@ -127,7 +126,7 @@ namespace UnityEngine
 		public IEnumerator GetEnumerator() => children.Where(c => !c.destroyed).ToList().GetEnumerator();
 		public Transform Find(string name) => children.FirstOrDefault(c => c.name == name && !c.destroyed);
 
-		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+		public Vector3 eulerAngles => rotation.eulerAngles;
 		public Vector3 localEulerAngles => eulerAngles;
 		public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value, Vector3.up); }
 
