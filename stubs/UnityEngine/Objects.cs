@@ -32,6 +32,8 @@ namespace UnityEngine
 			{
 				Component clone = (Component)c.MemberwiseClone();
 				clone.gameObject = copy;
+				if (clone is MonoBehaviour behaviour)
+					behaviour.started = false;
 				copy.components.Add(clone);
 			}
 			copy.transform.position = position;
