@@ -5,7 +5,6 @@ using Xunit;
 
 public class MenuTests : SceneTest
 {
-	static float Fade() => GameObject.Find("CameraFade").guiTexture.color.a;
 	static Rect Drawn(string text) => GUI.Drawn.Find(d => d.text == text).rect;
 
 	[Fact]

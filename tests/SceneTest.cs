@@ -26,6 +26,9 @@ public abstract class SceneTest
 
 	protected static TextAsset Text(string text) => new TextAsset { text = text };
 
+	/// <summary>The alpha of the camera fade's texture.</summary>
+	protected static float Fade() => GameObject.Find("CameraFade").guiTexture.color.a;
+
 	/// <summary>A pad (ArrowControllerBehavior) with its textures and camera, started.</summary>
 	protected static ArrowControllerBehavior Pad()
 	{

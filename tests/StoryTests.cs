@@ -11,8 +11,6 @@ public class StoryTests : SceneTest
 		return narration;
 	}
 
-	static float Fade() => GameObject.Find("CameraFade").guiTexture.color.a;
-
 	[Fact]
 	public void DaySceneFadesOutOnThePrinceClearsNarratesThenLoadsDayOne()
 	{

@@ -66,7 +66,6 @@ namespace UnityEngine
 	{
 		readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
 		readonly Dictionary<int, string> states = new Dictionary<int, string>();
-		readonly Dictionary<int, float> weights = new Dictionary<int, float>();
 
 		public void SetBool(string name, bool value) => parameters[name] = value;
 		public void SetFloat(string name, float value) => parameters[name] = value;
@@ -74,7 +73,8 @@ namespace UnityEngine
 		public bool GetBool(string name) => parameters.TryGetValue(name, out object v) && (bool)v;
 		public float GetFloat(string name) => parameters.TryGetValue(name, out object v) ? (float)v : 0;
 		public int GetInteger(string name) => parameters.TryGetValue(name, out object v) ? (int)v : 0;
-		public void SetLayerWeight(int layer, float weight) => weights[layer] = weight;
+		/// <summary>Layer weights change nothing that the stand-in plays.</summary>
+		public void SetLayerWeight(int layer, float weight) { }
 		public void Play(string stateName, int layer) => states[layer] = stateName;
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) =>
 			new AnimatorStateInfo { name = states.GetValueOrDefault(layer) };

@@ -158,14 +158,14 @@ namespace UnityEngine
 		{
 			Time.Advance(deltaTime);
 			GUI.Drawn.Clear();
-			List<MonoBehaviour> behaviours = Objects.SelectMany(o => o.components).OfType<MonoBehaviour>().ToList();
+			List<MonoBehaviour> behaviours = Object.FindObjectsOfType(typeof(MonoBehaviour)).Cast<MonoBehaviour>().ToList();
 			foreach (MonoBehaviour b in behaviours.Where(b => b.enabled && !b.started))
 			{
 				b.started = true;
 				Call(b, "Start");
 			}
 			Each(behaviours, "FixedUpdate");
-			foreach (Rigidbody body in Objects.SelectMany(o => o.components).OfType<Rigidbody>())
+			foreach (Rigidbody body in Object.FindObjectsOfType(typeof(Rigidbody)))
 				body.Step(deltaTime);
 			Each(behaviours, "Update");
 			foreach (MonoBehaviour b in behaviours.Where(b => b.enabled && b.started && !b.destroyed))
