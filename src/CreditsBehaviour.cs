@@ -159,9 +159,8 @@ public class CreditsBehaviour : MonoBehaviour
 	
 	private void CompleteFadeInAlphaAnim()
 	{
-		// Once the index reaches the second-to-last entry, no fade-out follows, so the completion
-		// event is never raised.
-		if(CurrentTextIndex < Texts.Count - 2)
+		// The last entry gets no fade-out: it stays on screen until the screen fades.
+		if(CurrentTextIndex < Texts.Count - 1)
 		{
 			FadeOut();
 		}

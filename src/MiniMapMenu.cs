@@ -123,15 +123,17 @@ public class MiniMapMenu : MonoBehaviour
 						level = "StageResumeDead";
 					}
 					
-					// Index 5 or 6 with a continue owned requests StageResume5, but the
-					// LoadLevel(level) that follows is requested too.
+					// Index 5 or 6 with a continue owned requests StageResume5 alone.
 					if(i >= 5 && Continues > 0)
 					{
 						Application.LoadLevel("StageResume5");
 						PauseBehaviour.IsPaused = false;
 					}
-					Application.LoadLevel(level);
-					PauseBehaviour.IsPaused = false;
+					else
+					{
+						Application.LoadLevel(level);
+						PauseBehaviour.IsPaused = false;
+					}
 				}
 			}
 		}

@@ -215,6 +215,7 @@ public class MenuTests : SceneTest
 	[InlineData(4, 0, 4, 4, "GameOver")]
 	[InlineData(5, 0, 5, 5, "StageResumeDead")]
 	[InlineData(7, 1, 6, 6, "StageResume5")]
+	[InlineData(7, 1, 6, 5, "StageResume5")]
 	public void MiniMapShowsTheUnlockedMapAndOnlyUnlockedSpotsLoad(int days, int continues, int image, int spot, string level)
 	{
 		PlayerPrefs.SetInt("UnLockedDays", days);
@@ -231,7 +232,7 @@ public class MenuTests : SceneTest
 			Assert.Empty(Application.LevelsLoaded);
 		}
 		Click(Spot(spot));
-		Assert.Equal(level, Application.loadedLevelName);
+		Assert.Equal(new[] { level }, Application.LevelsLoaded.Distinct());
 		Assert.False(PauseBehaviour.IsPaused);
 	}
 

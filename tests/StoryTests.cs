@@ -206,7 +206,7 @@ public class StoryTests : SceneTest
 	public void CreditsFadePairsOfLinesFrom52SecondsAndTheScreenFrom150()
 	{
 		CreditsBehaviour credits = Add<CreditsBehaviour>("credits");
-		credits.Credits = Text("a\nb\nc\nd\ne\nf");
+		credits.Credits = Text("a\nb\nc\nd\ne\nf\ng");
 		credits.Style = new GUIStyle();
 		Engine.Run(56.5f, 0.5f);
 		Assert.Equal("a\r\nb", GUI.Drawn[0].text);
@@ -219,6 +219,8 @@ public class StoryTests : SceneTest
 		Assert.Equal("c\r\nd", GUI.Drawn[0].text);
 		Assert.Equal(1f, GUI.Drawn[0].color.a);
 		Engine.Run(86f, 0.5f);
+		Assert.Equal("g\r\n", GUI.Drawn[0].text);
+		Assert.Equal(1f, GUI.Drawn[0].color.a);
 		Assert.Null(GameObject.Find("CameraFade"));
 		Engine.Run(1.5f, 0.5f);
 		Assert.InRange(Fade(), 0.01f, 0.03f);
