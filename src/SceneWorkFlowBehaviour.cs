@@ -121,5 +121,6 @@ public class SceneWorkFlowBehaviour : MonoBehaviour {
         Application.LoadLevel("Day1");
         // Restores standard gravity for the next scene.
         Physics.gravity = new Vector3(0, -10, 0);
+        PauseBehaviour.IsPaused = false;
     }
 }

@@ -140,8 +140,7 @@ public class StageResumeBehavior : MonoBehaviour
 		
 		CurrentState = StageResumeState.ShowingText;
 		
-		// Subscribed on the static event and never removed, so the handler keeps pointing at this
-		// instance after the scene changes.
+		// Subscribed on the static event; OnDestroy removes it when this tally goes.
 		MapBehaviour.Finished += new EventHandler(MapBehaviour_Finished);
 		Narration.NarrationCompleted += new EventHandler(Narration_NarrationCompleted);
 		FinalText.NarrationCompleted += new EventHandler(FinalText_NarrationCompleted);
@@ -188,6 +187,11 @@ public class StageResumeBehavior : MonoBehaviour
 	void FinalText_NarrationCompleted (object sender, EventArgs e)
 	{
 		Application.LoadLevel("Day" + DayToLoad);
+	}
+	
+	void OnDestroy()
+	{
+		MapBehaviour.Finished -= new EventHandler(MapBehaviour_Finished);
 	}
 	
 	void MapBehaviour_Finished (object sender, EventArgs e)

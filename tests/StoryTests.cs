@@ -49,6 +49,7 @@ public class StoryTests : SceneTest
 		Engine.Run(1f);
 		Assert.Equal(new[] { "Day1" }, Application.LevelsLoaded);
 		Assert.Equal(new Vector3(0, -10, 0), Physics.gravity);
+		Assert.False(PauseBehaviour.IsPaused);
 		Assert.True(music.isPlaying);
 	}
 
@@ -123,19 +124,33 @@ public class StoryTests : SceneTest
 	}
 
 	[Theory]
-	[InlineData(true)]
-	[InlineData(false)]
-	public void StageTallyNarratesTypesAndCountsThenMapAndFinalNarration(bool showMap)
+	[InlineData(true, false)]
+	[InlineData(false, false)]
+	[InlineData(true, true)]
+	public void StageTallyNarratesTypesAndCountsThenMapAndFinalNarration(bool showMap, bool afterAnother)
 	{
 		PlayerPrefs.SetInt("Continues", 2);
-		StageResumeBehavior tally = Add<AudioSource>("tally").gameObject.AddComponent<StageResumeBehavior>();
-		foreach (string name in new[] { "ClickToContinue", "ContinuesPoints", "EnemiesKilledPoints", "StageTimePoints", "ExperiencePoints", "PointsPoints", "Level", "Title" })
-			Add<GUIText>(name, tally.gameObject);
-		foreach (string name in new[] { "Continues", "EnemiesKilled", "Experience", "Points", "StageTime" })
-			Add<GUIText>(name, tally.gameObject).text = name;
-		Add<AudioSource>("score");
-		tally.Narration = Narration("Night fell");
-		tally.FinalText = Narration("Morning came");
+		StageResumeBehavior Tally()
+		{
+			StageResumeBehavior t = Add<AudioSource>("tally").gameObject.AddComponent<StageResumeBehavior>();
+			foreach (string name in new[] { "ClickToContinue", "ContinuesPoints", "EnemiesKilledPoints", "StageTimePoints", "ExperiencePoints", "PointsPoints", "Level", "Title" })
+				Add<GUIText>(name, t.gameObject);
+			foreach (string name in new[] { "Continues", "EnemiesKilled", "Experience", "Points", "StageTime" })
+				Add<GUIText>(name, t.gameObject).text = name;
+			Add<AudioSource>("score");
+			t.Narration = Narration("Night fell");
+			t.FinalText = Narration("Morning came");
+			return t;
+		}
+		StageResumeBehavior first = afterAnother ? Tally() : null;
+		if (afterAnother)
+		{
+			Engine.Frame();
+			Application.LoadLevel("StageResume1");
+			Engine.Frame();
+			Application.LevelsLoaded.Clear();
+		}
+		StageResumeBehavior tally = Tally();
 		tally.ShowMap = showMap;
 		tally.DayToLoad = "3";
 		MapBehaviour map = Map();
@@ -160,9 +175,10 @@ public class StoryTests : SceneTest
 		Press(KeyCode.Space);
 		Assert.Equal(showMap, map.enabled);
 		Engine.Run(5f);
-		Assert.Equal(showMap ? null : "Day3", Application.loadedLevelName);
+		Assert.Equal(!showMap, Application.LevelsLoaded.Contains("Day3"));
 		Engine.Run(15f);
 		Assert.Equal(new[] { "Day3" }, Application.LevelsLoaded);
+		Assert.True(first?.FinalText.GetComponent<iTween>() == null);
 	}
 
 	[Fact]

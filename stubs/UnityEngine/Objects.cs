@@ -198,11 +198,16 @@ namespace UnityEngine
 			{
 				Objects.Remove(go);
 				go.components.ForEach(c => c.destroyed = true);
+				go.components.OfType<MonoBehaviour>().ToList().ForEach(b => Call(b, "OnDestroy"));
 				foreach (Transform child in go.transform)
 					Remove(child.gameObject);
 			}
 			else if (o is Component c)
+			{
 				c.gameObject.components.Remove(c);
+				if (c is MonoBehaviour)
+					Call(c, "OnDestroy");
+			}
 		}
 
 		/// <summary>Frames until that much time has passed.</summary>
