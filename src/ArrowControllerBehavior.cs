@@ -237,7 +237,7 @@ public class ArrowControllerBehavior : MonoBehaviour {
 	float getMinAngleBetween(float from, float to)
 	{
 		float simmetric = from * Mathf.Rad2Deg - to * Mathf.Rad2Deg;
-		simmetric += simmetric > 180 ? -360 : (simmetric < -180 ? 360 : 0);
+		simmetric = Mathf.DeltaAngle(0, simmetric);
 		return Mathf.Deg2Rad * simmetric;
 	}
 	

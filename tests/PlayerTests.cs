@@ -32,6 +32,16 @@ public class PlayerTests : SceneTest
 		Engine.Frame(1f);
 		Assert.Equal(0f, pad.Power);
 		Assert.Equal(smooth, pad.SmoothAngle);
+		KeyCode[] round = { KeyCode.W, KeyCode.A, KeyCode.S, KeyCode.D };
+		for (int i = 0; i < 13; i++)
+		{
+			smooth = pad.SmoothAngle;
+			Input.SetKey(round[i % 4], true);
+			Engine.Run(30f, 1f);
+			Input.SetKey(round[i % 4], false);
+			if (i > 0)
+				Assert.Equal(90f, Mathf.Abs(pad.SmoothAngle - smooth) * Mathf.Rad2Deg, 1);
+		}
 
 		Press(KeyCode.O);
 		Press(KeyCode.P);
