@@ -142,9 +142,10 @@ public class StoryTests : SceneTest
 			t.FinalText = Narration("Morning came");
 			return t;
 		}
-		StageResumeBehavior first = afterAnother ? Tally() : null;
+		StageResumeBehavior first = null;
 		if (afterAnother)
 		{
+			first = Tally();
 			Engine.Frame();
 			Application.LoadLevel("StageResume1");
 			Engine.Frame();
