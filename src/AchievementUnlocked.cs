@@ -130,6 +130,10 @@ public class AchievementUnlocked : MonoBehaviour
 						// Skips past an existing newline and begins a new line from there.
 						beginLine += previousLineBreak + 2;
 						scan = beginLine+charsPerLine;
+						if (scan >= result.Length)
+						{
+							finished = true;
+						}
 					}
 					else
 					{
@@ -146,6 +150,11 @@ public class AchievementUnlocked : MonoBehaviour
 				else
 				{
 					scan--;
+					// A line with no space is left as it is.
+					if (scan < beginLine)
+					{
+						finished = true;
+					}
 				}
 			}
 		}

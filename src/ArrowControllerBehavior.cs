@@ -148,7 +148,8 @@ public class ArrowControllerBehavior : MonoBehaviour {
 			{
 				stickState = StickStates.Released;
 				MoveFingerPosition2D = Vector2.zero;
-				MoveStick(MoveFingerPosition2D);
+				Coords = MoveFingerPosition2D;
+				ReleaseStick();
 			}
 			
 			if(!touchingButtonA)
@@ -202,7 +203,7 @@ public class ArrowControllerBehavior : MonoBehaviour {
 			{
 				Angle *= -1;
 			}
-			DeltaAngle = Mathf.DeltaAngle(Angle, lastAngle);
+			DeltaAngle = Mathf.DeltaAngle(Angle * Mathf.Rad2Deg, lastAngle * Mathf.Rad2Deg) * Mathf.Deg2Rad;
 			
 			// The angle turns towards -Angle at most 0.07 radians per frame, which gives the
 			// smooth turn.

@@ -40,8 +40,9 @@ public class CameraShotBehavior : MonoBehaviour
 	void OnCollisionEnter(Collision other)
 	{
 		
-		// Colliding with something that has no CameraShotInfo leaves info null, and the next line
-		// then throws.
+		// Colliding with something that has no CameraShotInfo, such as a floor, keeps the current shot.
+		if(other.gameObject.GetComponent<CameraShotInfo>() == null)
+			return;
 		info = other.gameObject.GetComponent<CameraShotInfo>();
 		CurrentPath = iTweenPath.GetPath(info.gameObject.name);
 		

@@ -12,6 +12,7 @@ public class CucasBehavior : MonoBehaviour
 	public GameObject PrincessFootTarget;
 	
 	private int CucasAchievementCount;
+	private int CucasCount;
 	private bool CucasAchievementRaised;
 	
 	public Transform Puff;
@@ -19,7 +20,7 @@ public class CucasBehavior : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		
+		CucasCount = transform.childCount;
 	}
 	
 	// Update is called once per frame
@@ -54,7 +55,7 @@ public class CucasBehavior : MonoBehaviour
 		if(!CucasAchievementRaised)
 		{
 			 
-			if(CucasAchievementCount >= transform.childCount)
+			if(CucasAchievementCount >= CucasCount)
 			{
 				// Only sets the flag; nothing is shown here.
 				CucasAchievementRaised = true;

@@ -82,6 +82,8 @@ public class GameOverBehavior : MonoBehaviour {
             }else if ( Input.touchCount > 0 || Input.anyKeyDown)
             {
                 PassScene();
+                // Passes once, even while the finger stays down.
+                LabelTime = float.MaxValue;
             }
         }
 

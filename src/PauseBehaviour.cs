@@ -34,8 +34,14 @@ public class PauseBehaviour : MonoBehaviour
 		
 		Continues = PlayerPrefs.GetInt("Continues");
 
-		// Subscribes to the static event so returning from the map shows this menu again.
+		// Subscribes to the static event so returning from the map shows this menu again; OnDestroy
+		// removes it.
 		MiniMapMenu.BackPressed += MiniMapMenu_BackPressed;
+	}
+	
+	void OnDestroy()
+	{
+		MiniMapMenu.BackPressed -= MiniMapMenu_BackPressed;
 	}
 
 	void MiniMapMenu_BackPressed (object sender, System.EventArgs e)

@@ -233,11 +233,12 @@ public class StageResumeBehavior : MonoBehaviour
 			{
 				if(Continue)
 				{
-					// Any touch or key press moves on, and clearing Continue makes sure it is
-					// acted on once.
+					// Any touch or key press moves on, and disabling this component makes sure it
+					// is acted on once.
 					if(Input.touchCount > 0 || Input.anyKeyDown)
 					{
 						Continue = false;
+						enabled = false;
 						
 						if(ShowMap)
 						{

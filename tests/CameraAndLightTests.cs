@@ -54,6 +54,7 @@ public class CameraAndLightTests : SceneTest
 		CameraShotInfo still = Shot("still", CameraMovementType.Static);
 		still.StaticTarget = new Vector3(5, 1, -3);
 		shots.gameObject.SendMessage("OnCollisionEnter", new Collision { gameObject = still.gameObject });
+		shots.gameObject.SendMessage("OnCollisionEnter", new Collision { gameObject = new GameObject("floor") });
 		Engine.Frame();
 		AssertLooksAt(main.transform, still.StaticTarget);
 

@@ -8,7 +8,9 @@ public class PlayerTests : SceneTest
 	public void PadGivesDirectionPowerAndButtonsUnlessPaused()
 	{
 		ArrowControllerBehavior pad = Pad();
-		int a = 0, b = 0;
+		int a = 0, b = 0, pressed = 0, released = 0;
+		pad.StickPressed += (s, e) => pressed++;
+		pad.StickReleased += (s, e) => released++;
 		pad.PadButtonAPressed += (s, e) => a++;
 		pad.PadButtonBPressed += (s, e) => b++;
 		foreach (var (key, x, y) in new[] { (KeyCode.W, 0, 1), (KeyCode.S, 0, -1), (KeyCode.A, -1, 0), (KeyCode.D, 1, 0) })
@@ -51,7 +53,7 @@ public class PlayerTests : SceneTest
 		Input.SetMouseButton(0, false);
 		Input.SetMouseButton(1, false);
 		Engine.Frame();
-		Assert.Equal((2, 2), (a, b));
+		Assert.Equal((2, 2, 2, 2), (a, b, pressed, released));
 
 		pad.ButtonA.enabled = pad.guiTexture.enabled = true;
 		PauseBehaviour.IsPaused = true;
@@ -259,6 +261,10 @@ public class PlayerTests : SceneTest
 		Assert.False(ribbon.enabled || text.enabled);
 		AchievementUnlocked.ShowAchievement("Window", message);
 		Assert.False(ribbon.enabled || text.enabled);
+		string early = "The princess\nwaited by the window for a very long time";
+		AchievementUnlocked.ShowAchievement("Early", early);
+		Engine.Run(2.3f);
+		Assert.Equal(early, text.text);
 	}
 
 	[Fact]

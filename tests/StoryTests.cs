@@ -175,7 +175,10 @@ public class StoryTests : SceneTest
 		Assert.Equal("TAP TO CONTINUE...", Child("ClickToContinue").text);
 		Press(KeyCode.Space);
 		Assert.Equal(showMap, map.enabled);
-		Engine.Run(5f);
+		Engine.Run(3f);
+		Press(KeyCode.Space);
+		Assert.True(GUI.Drawn[0].color.a >= 1);
+		Engine.Run(2f);
 		Assert.Equal(!showMap, Application.LevelsLoaded.Contains("Day3"));
 		Engine.Run(15f);
 		Assert.Equal(new[] { "Day3" }, Application.LevelsLoaded);
