@@ -130,10 +130,6 @@ public class AchievementUnlocked : MonoBehaviour
 						// Skips past an existing newline and begins a new line from there.
 						beginLine += previousLineBreak + 2;
 						scan = beginLine+charsPerLine;
-						if (scan >= result.Length)
-						{
-							finished = true;
-						}
 					}
 					else
 					{
@@ -141,10 +137,10 @@ public class AchievementUnlocked : MonoBehaviour
 						result = result.Remove (scan,1);
 						result = result.Insert (scan, "\n");
 						scan = beginLine+charsPerLine;
-						if (scan >= result.Length)
-						{
-							finished = true;
-						}
+					}
+					if (scan >= result.Length)
+					{
+						finished = true;
 					}
 				}
 				else

@@ -41,9 +41,10 @@ public class CameraShotBehavior : MonoBehaviour
 	{
 		
 		// Colliding with something that has no CameraShotInfo, such as a floor, keeps the current shot.
-		if(other.gameObject.GetComponent<CameraShotInfo>() == null)
+		CameraShotInfo shot = other.gameObject.GetComponent<CameraShotInfo>();
+		if(shot == null)
 			return;
-		info = other.gameObject.GetComponent<CameraShotInfo>();
+		info = shot;
 		CurrentPath = iTweenPath.GetPath(info.gameObject.name);
 		
 	}
