@@ -237,9 +237,9 @@ public class ArrowControllerBehavior : MonoBehaviour {
 	/// </summary>
 	float getMinAngleBetween(float from, float to)
 	{
-		float simmetric = from * Mathf.Rad2Deg - to * Mathf.Rad2Deg;
-		simmetric = Mathf.DeltaAngle(0, simmetric);
-		return Mathf.Deg2Rad * simmetric;
+		float difference = from * Mathf.Rad2Deg - to * Mathf.Rad2Deg;
+		difference = Mathf.DeltaAngle(0, difference);
+		return Mathf.Deg2Rad * difference;
 	}
 	
 	private void ReleaseStick()

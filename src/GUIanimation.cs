@@ -8,8 +8,8 @@ public class GUIanimation : MonoBehaviour {
 
     public string[] Msgs;
 
-    Animation a;
-    Animation b;
+    Animation stageTextAnimation;
+    Animation daysLeftAnimation;
 
     float StartTime;
     // Use this for initialization
@@ -28,12 +28,12 @@ public class GUIanimation : MonoBehaviour {
     };
 
         StartTime = Time.time;
-        b = daysleft.animation;
+        daysLeftAnimation = daysleft.animation;
 
-        a = stageText.animation;
+        stageTextAnimation = stageText.animation;
 
-        a.Stop();
-        b.Stop();
+        stageTextAnimation.Stop();
+        daysLeftAnimation.Stop();
 
         EndMsg.text = Msgs[0];
         // Fades the first message to invisible over 1 s; setMsg later fades it out and the next
@@ -60,8 +60,8 @@ public class GUIanimation : MonoBehaviour {
     }
 
 
-    bool started;
-    bool startedb;
+    bool stageTextStarted;
+    bool daysLeftStarted;
 	// Update is called once per frame
 	void Update () {
 
@@ -76,19 +76,19 @@ public class GUIanimation : MonoBehaviour {
         // The stage text animation starts 3 s after load and days-left at 8 s, each once.
         if (Time.time > StartTime + 3)
         {
-            if (!started)
+            if (!stageTextStarted)
             {
-                started = true;
-                a.Play();
+                stageTextStarted = true;
+                stageTextAnimation.Play();
             }
         }
 
         if (Time.time > StartTime + 8)
         {
-            if (!startedb)
+            if (!daysLeftStarted)
             {
-                startedb = true;
-                b.Play();
+                daysLeftStarted = true;
+                daysLeftAnimation.Play();
             }
         }
 	}

@@ -16,7 +16,7 @@ public class PrinceController : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-        Sticks.PadButtonAPressed += new System.EventHandler(CurrentController_PadButtonAPressed);
+        Sticks.PadButtonAPressed += new System.EventHandler(Sticks_PadButtonAPressed);
         Sticks.PadButtonBPressed += new System.EventHandler(Sticks_PadButtonBPressed);
         animator = GetComponent<Animator>();
 
@@ -37,7 +37,7 @@ public class PrinceController : MonoBehaviour {
         }
     }
 
-    void CurrentController_PadButtonAPressed(object sender, System.EventArgs e)
+    void Sticks_PadButtonAPressed(object sender, System.EventArgs e)
     {
         // Jumps only when the ground found by last FixedUpdate's downward ray is closer than 1.2
         // units; with no hit the distance is 0, so it still jumps.
