@@ -87,9 +87,7 @@ public class CameraShotBehavior : MonoBehaviour
 							
 						// The ratio between the distance to TravellingTarget and
 						// TravellingDistance picks the point on the path.
-						var spece = distanceFromTarget/info.TravellingDistance;
-						
-						MainCamera.transform.position = iTween.PointOnPath(CurrentPath, spece);
+						MainCamera.transform.position = iTween.PointOnPath(CurrentPath, distanceFromTarget/info.TravellingDistance);
 					}
 					MainCamera.transform.LookAt(Target.transform);
 				break;

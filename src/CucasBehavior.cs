@@ -7,7 +7,6 @@ using UnityEngine;
 public class CucasBehavior : MonoBehaviour
 {
 	
-	private Vector3 pos;
 	public GameObject Target;
 	public GameObject PrincessFootTarget;
 	
@@ -30,8 +29,7 @@ public class CucasBehavior : MonoBehaviour
 		{
 			child.Rotate(Vector3.up, Random.Range(-10f, 10f));
 			
-			pos = child.position + child.forward * 0.5f * Time.deltaTime;
-			child.position = pos;
+			child.position += child.forward * 0.5f * Time.deltaTime;
 			
 			var distanceFromTarget = child.position - Target.transform.position;
 			

@@ -49,7 +49,7 @@ public class MapBehaviour : MonoBehaviour
         mainScale = ResolutionBevahivour.MainScale;
 
         //Coloca o Mapa no Centro
-        MapRect = new Rect(((Screen.width - (Map.width * Scale)) / 2), ((Screen.height - (Map.height * Scale)) / 2), (float)(Map.width * Scale), (float)(Map.height * Scale));
+        MapRect = new Rect(((Screen.width - (Map.width * Scale)) / 2), ((Screen.height - (Map.height * Scale)) / 2), Map.width * Scale, Map.height * Scale);
 
         PrincePosition = Positions[MovementCount];
         //Coloca Princesa 

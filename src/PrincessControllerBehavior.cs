@@ -92,8 +92,7 @@ public class PrincessControllerBehavior : MonoBehaviour {
             audio.Stop();
         }
 
-        Quaternion MyRotation = Quaternion.Euler(0, ArrowControllerBehavior.CurrentController.SmoothAngle * Mathf.Rad2Deg, 0);
-		gameObject.transform.rotation = MyRotation;
+		gameObject.transform.rotation = Quaternion.Euler(0, ArrowControllerBehavior.CurrentController.SmoothAngle * Mathf.Rad2Deg, 0);
 
 		
 		CameraCollider.transform.position = transform.position;

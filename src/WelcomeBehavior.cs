@@ -31,7 +31,7 @@ public class WelcomeBehavior : MonoBehaviour
 	void Start ()
 	{
 		// Keeps the screen from dimming while the splash screen waits.
-		Screen.sleepTimeout = (int) SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		
 		// An empty FirstDay means this is the first launch, handled in the else branch.
 		if(PlayerPrefs.GetString("FirstDay") != string.Empty)
