@@ -153,11 +153,8 @@ public class PrincessControllerBehavior : MonoBehaviour {
         {
             if (!animator.GetCurrentAnimatorStateInfo(1).IsName("WalkArms.Cry"))
             {
-                if (!animator.GetCurrentAnimatorStateInfo(1).IsName("WalkArms.Cry"))
-                {
-                    LetsCry = false;
-                    animator.SetInteger("WalkArms", CryingType);
-                }
+                LetsCry = false;
+                animator.SetInteger("WalkArms", CryingType);
             }
         }
         

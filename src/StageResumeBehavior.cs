@@ -80,7 +80,6 @@ public class StageResumeBehavior : MonoBehaviour
 		StageTimePoints = transform.Find("StageTimePoints").guiText;
 		ExperiencePoints = transform.Find("ExperiencePoints").guiText;
 		
-		ContinuesPoints = transform.Find("ContinuesPoints").guiText;
 		PointsPoints = transform.Find("PointsPoints").guiText;
 		
 		Continues = transform.Find("Continues").guiText;
