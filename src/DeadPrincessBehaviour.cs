@@ -10,7 +10,7 @@ public class DeadPrincessBehaviour : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-        // Int Random.Range excludes the max, so y is -220 to -212, x is -2 to 1 and time is 3 s;
+        // Int Random.Range excludes the max, so y is -220 to -201, x is -2 to 1 and time is 3 s;
         // later swings use the float fields.
         iTween.RotateTo(gameObject, iTween.Hash("y", (Random.Range(-10,10) - 210) , "x", Random.Range(-2,2), "time", Random.Range(3, 4), "oncomplete", "RotationEnd", "oncompletetarget", gameObject, "easetype", "easeInOutBack"));
 

@@ -19,7 +19,7 @@ public class NotificationManager
         Notification nf = new Notification();
         nf.Title = "The other side of adventure";
         System.DateTime time = System.DateTime.Today;
-        // Today at midnight plus 36 hours is noon the day after tomorrow, not the next day.
+        // Today at midnight plus 36 hours is noon tomorrow.
         time =  time.AddHours(36);
         nf.RaisingTime = time;
 
