@@ -203,7 +203,7 @@ public class ArrowControllerBehavior : MonoBehaviour {
 			{
 				Angle *= -1;
 			}
-			DeltaAngle = Mathf.DeltaAngle(Angle * Mathf.Rad2Deg, lastAngle * Mathf.Rad2Deg) * Mathf.Deg2Rad;
+			DeltaAngle = getMinAngleBetween(lastAngle, Angle);
 			
 			// The angle turns towards -Angle at most 0.07 radians per frame, which gives the
 			// smooth turn.
