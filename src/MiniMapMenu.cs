@@ -123,17 +123,13 @@ public class MiniMapMenu : MonoBehaviour
 						level = "StageResumeDead";
 					}
 					
-					// Index 5 or 6 with a continue owned requests StageResume5 alone.
+					// Index 5 or 6 with a continue owned loads StageResume5 instead.
 					if(i >= 5 && Continues > 0)
 					{
-						Application.LoadLevel("StageResume5");
-						PauseBehaviour.IsPaused = false;
+						level = "StageResume5";
 					}
-					else
-					{
-						Application.LoadLevel(level);
-						PauseBehaviour.IsPaused = false;
-					}
+					Application.LoadLevel(level);
+					PauseBehaviour.IsPaused = false;
 				}
 			}
 		}
